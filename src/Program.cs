@@ -1,7 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security;
+using System.Text.RegularExpressions;
+
+using Torritix.DCU.CLI.Configuration;
 using Torritix.DCU.CLI.Log;
 
 namespace Torritix.DCU.CLI
 {
+    /// <summary>
+    /// Starts the command line: reads the command and its options and hands them on.
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// Gets the password typed for -secureBiosPassword, -secureProxyPassword or -securePassword.
+        /// </summary>
+        public static SecureString SecurePasswordValue { get; private set; } = new SecureString();
+
+        /// <summary>
+        /// Gets the encryption key typed for -secureEncryptionKey.
+        /// </summary>
+        public static SecureString SecureEncryptionKeyValue { get; private set; } = new SecureString();
+
+        /// <summary>
+        /// Runs the command line.
+        /// </summary>
+        /// <param name="args">The command and its options</param>
+        public static void Main(string[] args)
+        {
+            Dictionary<string, string> options = ParseArguments(args);
+            CliLog.Silent = options.Keys.Any(key => "-silent".Equals(key, StringComparison.InvariantCultureIgnoreCase));
+            CliLog.OutputLog = options.FirstOrDefault(item => "-outputLog".Equals(item.Key, StringComparison.InvariantCultureIgnoreCase)).Value;
+            if (options.Keys.Any(key => new[] { "-secureBiosPassword", "-secureProxyPassword", "-securePassword" }.Contains(key, StringComparer.InvariantCultureIgnoreCase)))
+            {
+                SecurePasswordValue = ReadSecureValue("Enter the password: ");
+            }
+
+            if (options.Keys.Any(key => "-secureEncryptionKey".Equals(key, StringComparison.InvariantCultureIgnoreCase)))
+            {
+                SecureEncryptionKeyValue = ReadSecureValue("Enter the encryption key: ");
+            }
+
+            new ConfigureSettings().ConfigureCliSettings(options);
+            Exit(ReturnCodes.Normal);
+        }
+
+        /// <summary>
+        /// Ends the process with a return code. It never returns.
+        /// </summary>
+        /// <param name="code">The return code</param>
+        public static void Exit(ReturnCodes code)
+        {
+            Environment.Exit((int)code);
+        }
+
+        /// <summary>
+        /// Reads the /configure command and its options, ending the process on a fault.
+        /// </summary>
+        /// <param name="args">The command and its options</param>
+        /// <returns>The options by key, dash and case as typed, with "" for a bare option</returns>
+        private static Dictionary<string, string> ParseArguments(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                CliLog.LogInfo("No command provided. Use /configure followed by its options.", true);
+                Exit(ReturnCodes.ParseNoInputArgumentsError);
+            }
+            else if (!args[0].StartsWith("/"))
+            {
+                CliLog.LogInfo("The first argument must be a command: '" + args[0] + "'.", true);
+                Exit(ReturnCodes.ParseNoCommandsProvidedError);
+            }
+            else if (!"/configure".Equals(args[0], StringComparison.InvariantCultureIgnoreCase))
+            {
+                CliLog.LogInfo("Invalid command provided: '" + args[0] + "'.", true);
+                Exit(ReturnCodes.ParseInvalidCommandsProvidedError);
+            }
+
+            var options = new Dictionary<string, string>();
+            foreach (string arg in args.Skip(1))
+            {
+                Match option = Regex.Match(arg, "^(-[^=]+)(?:=(.*))?$", RegexOptions.Singleline);
+                if (arg.StartsWith("/"))
+                {
+                    CliLog.LogInfo("Only one command can be provided: '" + arg + "'.", true);
+                    Exit(ReturnCodes.ParseMultipleCommandsError);
+                }
+                else if (!option.Success)
+                {
+                    CliLog.LogInfo("Invalid option syntax: '" + arg + "'. Use -name or -name=value.", true);
+                    Exit(ReturnCodes.ParseInvalidOptionSyntaxError);
+                }
+                else if (options.Keys.Any(key => key.Equals(option.Groups[1].Value, StringComparison.InvariantCultureIgnoreCase)))
+                {
+                    CliLog.LogInfo("Option provided more than once: '" + option.Groups[1].Value + "'.", true);
+                    Exit(ReturnCodes.ParseInvalidDuplicateOptionError);
+                }
+
+                options.Add(option.Groups[1].Value, option.Groups[2].Value);
+            }
+
+            return options;
+        }
+
+        /// <summary>
+        /// Reads a secret from one prompt without echo, or one line where input is redirected.
+        /// </summary>
+        /// <param name="prompt">The prompt</param>
+        /// <returns>The secret</returns>
+        private static SecureString ReadSecureValue(string prompt)
+        {
+            var value = new SecureString();
+            if (Console.IsInputRedirected)
+            {
+                foreach (char c in Console.ReadLine() ?? string.Empty)
+                {
+                    value.AppendChar(c);
+                }
+
+                return value;
+            }
+
+            Console.Write(prompt);
+            for (ConsoleKeyInfo key = Console.ReadKey(true); key.Key != ConsoleKey.Enter; key = Console.ReadKey(true))
+            {
+                if (key.Key == ConsoleKey.Backspace && value.Length > 0)
+                {
+                    value.RemoveAt(value.Length - 1);
+                }
+                else if (!char.IsControl(key.KeyChar))
+                {
+                    value.AppendChar(key.KeyChar);
+                }
+            }
+
+            return value;
+        }
+    }
+
     /// <summary>
     /// Interface to allow generic construction of console execution code.
     /// </summary>
