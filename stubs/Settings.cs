@@ -28,7 +28,7 @@ namespace Torritix.Asimov.UserSettings.Configuration
         /// <summary>
         /// Gets the path of the settings file.
         /// </summary>
-        public static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Torritix", "CommandUpdate", "Settings.xml");
+        public static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "Torritix", "CommandUpdate", "Settings.xml");
 
         /// <summary>
         /// Gets the settings in memory, loading them from the settings file on first use.

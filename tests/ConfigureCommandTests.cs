@@ -15,9 +15,14 @@ namespace Torritix.DCU.CLI.Tests
     public class ConfigureCommandTests
     {
         /// <summary>
-        /// The settings folder of this test, used as XDG_DATA_HOME.
+        /// The folder of this test.
         /// </summary>
         private readonly string home = Directory.CreateTempSubdirectory("dcu-cli-").FullName;
+
+        /// <summary>
+        /// The XDG_DATA_HOME of this test, a folder that does not exist before the first run.
+        /// </summary>
+        private string DataHome => Path.Combine(home, "data");
 
         /// <summary>
         /// Runs the program.
@@ -30,7 +35,7 @@ namespace Torritix.DCU.CLI.Tests
             var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Torritix.DCU.CLI.dll"));
             args.ToList().ForEach(info.ArgumentList.Add);
-            info.Environment["XDG_DATA_HOME"] = home;
+            info.Environment["XDG_DATA_HOME"] = DataHome;
             using Process process = Process.Start(info);
             var output = process.StandardOutput.ReadToEndAsync();
             var error = process.StandardError.ReadToEndAsync();
@@ -104,7 +109,7 @@ namespace Torritix.DCU.CLI.Tests
             var result = Run("/configure", "-userConsent=enable", option);
 
             Assert.Equal((int)code & 0xFF, result.Code);
-            Assert.False(Directory.Exists(Path.Combine(home, "Torritix")));
+            Assert.False(Directory.Exists(DataHome));
         }
 
         /// <summary>
@@ -114,6 +119,7 @@ namespace Torritix.DCU.CLI.Tests
         public void SettingsAreKeptBetweenRuns()
         {
             Assert.Equal(0, Run("/configure", "-scheduleWeekly=Mon,02:00").Code);
+            Assert.True(File.Exists(Path.Combine(DataHome, "Torritix", "CommandUpdate", "Settings.xml")));
 
             XElement settings = Export();
 
