@@ -141,13 +141,15 @@ namespace Torritix.Asimov.UserSettings.Configuration
         /// <param name="name">The name of the setting</param>
         private static void Set(string group, object value, [CallerMemberName] string name = null)
         {
-            if (Root.Element(group) == null)
+            XElement parent = Root.Element(group);
+            if (parent == null)
             {
-                Root.Add(new XElement(group));
+                parent = new XElement(group);
+                Root.Add(parent);
             }
 
-            Root.Element(group).SetElementValue(name, null);
-            Root.Element(group).Add(new XElement(name, value is Array list ? list.Cast<object>().Select(item => new XElement("Item", item)) : value));
+            parent.Element(name)?.Remove();
+            parent.Add(new XElement(name, value is Array list ? list.Cast<object>().Select(item => new XElement("Item", item)) : value));
         }
 
         /// <summary>
