@@ -12,7 +12,7 @@ namespace Torritix.DCU.CLI.Tests
     /// <summary>
     /// Runs the built command line as a child process, each test with its own settings folder.
     /// </summary>
-    public class ConfigureCommandTests
+    public class ConfigureCommandTests : IDisposable
     {
         /// <summary>
         /// The folder of this test.
@@ -23,6 +23,14 @@ namespace Torritix.DCU.CLI.Tests
         /// The XDG_DATA_HOME of this test, a folder that does not exist before the first run.
         /// </summary>
         private string DataHome => Path.Combine(home, "data");
+
+        /// <summary>
+        /// Deletes the folder of this test.
+        /// </summary>
+        public void Dispose()
+        {
+            Directory.Delete(home, true);
+        }
 
         /// <summary>
         /// Runs the program.
@@ -242,7 +250,7 @@ namespace Torritix.DCU.CLI.Tests
         {
             string file = Path.Combine(home, "TorritixCommandUpdateSettings.xml");
             Export("-scheduleDaily=23:45", "-biosPassword=bios1");
-            var other = new ConfigureCommandTests();
+            using var other = new ConfigureCommandTests();
 
             XElement settings = other.Export("-importSettings=" + file);
 
