@@ -79,7 +79,7 @@ namespace Torritix.DCU.CLI
                 Exit(ReturnCodes.ParseInvalidCommandsProvidedError);
             }
 
-            var options = new Dictionary<string, string>();
+            var options = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
             foreach (string arg in args.Skip(1))
             {
                 Match option = Regex.Match(arg, "^(-[^=]+)(?:=(.*))?$", RegexOptions.Singleline);

@@ -94,25 +94,21 @@ namespace Torritix.DCU.CLI.Configuration
                 }
             }
 
-            // This is an else-if, so when both deferral options are given only the restart one has
-            // its companion options checked. The install options are then not checked for
-            // completeness.
+            // Each deferral option that is given has its own companion options checked.
             if (commandOption.ContainsKey("-systemRestartDeferral"))
             {
-                // Dictionary lookups are case-sensitive, but this search lowercases the key. The
-                // match on "enable" stays case-sensitive, so a value of "Enable" skips the
-                // companion check.
-                if (commandOption.First(item => item.Key.Substring(1).ToLower().Equals("systemrestartdeferral")).Value.Equals("enable") && !AreAllRestartOptionsPresent(commandOption))
+                if (commandOption.First(item => item.Key.Substring(1).ToLower().Equals("systemrestartdeferral")).Value.Equals("enable", StringComparison.InvariantCultureIgnoreCase) && !AreAllRestartOptionsPresent(commandOption))
                 {
                     CliLog.LogInfo(INVALID_OPTION_PROVIDED, true);
                     Program.Exit(ReturnCodes.ParseInvalidOptionDataError);
                 }
             }
-            else if (commandOption.ContainsKey("-installationDeferral"))
+
+            if (commandOption.ContainsKey("-installationDeferral"))
             {
                 // Enabling installation deferral requires both the install interval and the
                 // install count on the same command line. Disabling it needs neither.
-                if (commandOption.First(item => item.Key.Substring(1).ToLower().Equals("installationdeferral")).Value.Equals("enable") && !AreAllInstallOptionsPresent(commandOption))
+                if (commandOption.First(item => item.Key.Substring(1).ToLower().Equals("installationdeferral")).Value.Equals("enable", StringComparison.InvariantCultureIgnoreCase) && !AreAllInstallOptionsPresent(commandOption))
                 {
                     CliLog.LogInfo(INVALID_OPTION_PROVIDED, true);
                     Program.Exit(ReturnCodes.ParseInvalidOptionDataError);
@@ -150,10 +146,9 @@ namespace Torritix.DCU.CLI.Configuration
                             secureArgValue = Program.SecurePasswordValue;
                         }
 
-                        // When secureencryptionkey is present, argValue is never refreshed. Any
-                        // plain option in the same command would then reuse the previous or empty
-                        // string value.
-                        if (commandOption.Any(item => item.Key.Substring(1).ToLower().Equals("secureencryptionkey")))
+                        // Only the secureencryptionkey option itself takes the encryption key; every
+                        // other option takes its own value.
+                        if (key.Substring(1).ToLower().Equals("secureencryptionkey"))
                         {
                             secureArgValue = Program.SecureEncryptionKeyValue;
                         }
