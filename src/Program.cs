@@ -31,14 +31,14 @@ namespace Torritix.DCU.CLI
         public static void Main(string[] args)
         {
             Dictionary<string, string> options = ParseArguments(args);
-            CliLog.Silent = options.Keys.Any(key => "-silent".Equals(key, StringComparison.InvariantCultureIgnoreCase));
-            CliLog.OutputLog = options.FirstOrDefault(item => "-outputLog".Equals(item.Key, StringComparison.InvariantCultureIgnoreCase)).Value;
-            if (options.Keys.Any(key => new[] { "-secureBiosPassword", "-secureProxyPassword", "-securePassword" }.Contains(key, StringComparer.InvariantCultureIgnoreCase)))
+            CliLog.Silent = options.ContainsKey("-silent");
+            CliLog.OutputLog = options.GetValueOrDefault("-outputLog");
+            if (new[] { "-secureBiosPassword", "-secureProxyPassword", "-securePassword" }.Any(options.ContainsKey))
             {
                 SecurePasswordValue = ReadSecureValue("Enter the password: ");
             }
 
-            if (options.Keys.Any(key => "-secureEncryptionKey".Equals(key, StringComparison.InvariantCultureIgnoreCase)))
+            if (options.ContainsKey("-secureEncryptionKey"))
             {
                 SecureEncryptionKeyValue = ReadSecureValue("Enter the encryption key: ");
             }
@@ -93,7 +93,7 @@ namespace Torritix.DCU.CLI
                     CliLog.LogInfo("Invalid option syntax: '" + arg + "'. Use -name or -name=value.", true);
                     Exit(ReturnCodes.ParseInvalidOptionSyntaxError);
                 }
-                else if (options.Keys.Any(key => key.Equals(option.Groups[1].Value, StringComparison.InvariantCultureIgnoreCase)))
+                else if (options.ContainsKey(option.Groups[1].Value))
                 {
                     CliLog.LogInfo("Option provided more than once: '" + option.Groups[1].Value + "'.", true);
                     Exit(ReturnCodes.ParseInvalidDuplicateOptionError);
