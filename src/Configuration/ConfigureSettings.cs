@@ -133,14 +133,14 @@ namespace Torritix.DCU.CLI.Configuration
                     // are removed so that the loop never treats them as options to apply. Every
                     // key is assumed to start with one leading character (the '-'), which
                     // Substring(1) drops.
-                    commandOption = commandOption.Where(x => x.Key.Substring(1).ToLower() != "silent".ToLower() && x.Key.Substring(1).ToLower() != "outputlog".ToLower()).ToDictionary(y => y.Key, y => y.Value);
+                    commandOption = commandOption.Where(x => x.Key.Substring(1).ToLower() != "silent" && x.Key.Substring(1).ToLower() != "outputlog").ToDictionary(y => y.Key, y => y.Value);
                     var setConfig = new UpdateConfigureSettings();
                     foreach (var key in commandOption.Keys)
                     {
                         // This checks the whole option set, not the current key. While any secure
                         // password option is present, every iteration loads the secure password.
                         if (commandOption.Any(item => item.Key.Substring(1).ToLower().Equals("securebiospassword")) ||
-                            (commandOption.Any(item => item.Key.Substring(1).ToLower().Equals("secureproxypassword"))) ||
+                            commandOption.Any(item => item.Key.Substring(1).ToLower().Equals("secureproxypassword")) ||
                             commandOption.Any(item => item.Key.Substring(1).ToLower().Equals("securepassword")))
                         {
                             secureArgValue = Program.SecurePasswordValue;
@@ -524,7 +524,6 @@ namespace Torritix.DCU.CLI.Configuration
         public bool ValidateOptions<T>(string[] options) where T : struct
         {
             // The parsed value is discarded. Only whether each entry names a member of T matters.
-            T value = default;
             foreach (string option in options)
             {
                 if (!string.IsNullOrWhiteSpace(option))
@@ -532,7 +531,7 @@ namespace Torritix.DCU.CLI.Configuration
                     // Each entry is normalised to an initial capital, for example "DRIVER" becomes
                     // "Driver", before a case-sensitive parse. Members with inner capitals, such
                     // as "UserConsent", therefore never match.
-                    if (!Enum.TryParse(char.ToUpper(option[0]) + option.Substring(1).ToLower(), out value))
+                    if (!Enum.TryParse(char.ToUpper(option[0]) + option.Substring(1).ToLower(), out T _))
                     {
                         return false;
                     }
@@ -556,10 +555,9 @@ namespace Torritix.DCU.CLI.Configuration
         /// <returns>bool result</returns>
         public bool ValidateOptions<T>(string options) where T : struct
         {
-            T value = default;
             // This overload ignores case. A numeric string such as "5" also parses, even when it
             // is not a defined member.
-            return Enum.TryParse(options, true, out value);
+            return Enum.TryParse(options, true, out T _);
         }
 
         /// <summary>
